@@ -1,0 +1,61 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+
+namespace Norremex.Jupiter.JM1
+{
+    class DIFxPrecursor
+    {
+        public static int Main(string[] args)
+        {
+            Process localProcess = null;
+            // Starts as failure so that any caught exception still makes the launcher return 1.
+            int num = 1;
+            try
+            {
+                localProcess = new Process();
+                string str = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine).ToLower();
+                // The architecture name picks the tool beside this executable. For example,
+                // "AMD64" gives dpinst_amd64.exe.
+                string fileName = AppDomain.CurrentDomain.BaseDirectory + "dpinst_" + str + ".exe";
+                string arguments = "";
+                foreach (string str3 in args)
+                {
+                    // Arguments are joined with spaces and no quoting, so an argument containing
+                    // spaces is split in two.
+                    arguments = arguments + str3 + " ";
+                }
+                ProcessStartInfo info = new ProcessStartInfo(fileName, arguments)
+                {
+                    CreateNoWindow = true,
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    RedirectStandardInput = true,
+                    RedirectStandardError = true
+                };
+                localProcess.StartInfo = info;
+                localProcess.Start();
+                localProcess.WaitForExit();
+                // Only the upper 16 bits of the exit code decide failure, so any code below
+                // 0x10000 counts as success. For example, 0x00000101 returns 0, while 0x80010000
+                // returns 1.
+                num = ((localProcess.ExitCode & -65536) == 0) ? 0 : 1;
+            }
+            catch (Win32Exception exception)
+            {
+                Console.WriteLine("Win32 Exception：{0}", exception.ToString());
+            }
+            catch (Exception exception2)
+            {
+                Console.WriteLine("Exception：{0}", exception2.ToString());
+            }
+            finally
+            {
+                localProcess.Close();
+                localProcess.Dispose();
+                localProcess = null;
+            }
+            return num;
+        }
+    }
+}

@@ -5,8 +5,6 @@ using System.IO;
 
 using Norremex.Meditate.MA1.Struct;
 using Norremex.Meditate.MA1;
-using Norremex.Windows;
-using Norremex.ApplicationCommon;
 
 namespace Norremex.Communication
 {

@@ -6,14 +6,15 @@ using System.Windows;
 using System.Windows.Data;
 using Norremex.Meditate.MA1.Struct;
 using Norremex.Controls;
-using Norremex.Stream;
 using Norremex.Languages;
 using Norremex.Communication;
 using Norremex.Converters;
-using Norremex.Casts;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Slider = Norremex.Controls.Slider;
+using ListBox = System.Windows.Controls.ListBox;
+using ComboBox = System.Windows.Controls.ComboBox;
+using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
 
 namespace Norremex
 {

@@ -7,8 +7,6 @@ using Norremex;
 using Norremex.Communication;
 using Norremex.Converters;
 using Norremex.Controls;
-using Norremex.Meditate.Communication;
-using Norremex.Meditate.Communication.Ver3;
 using Norremex.Meditate.MA1.Struct;
 using Exception = System.Exception;
 using InvalidOperationException = System.InvalidOperationException;

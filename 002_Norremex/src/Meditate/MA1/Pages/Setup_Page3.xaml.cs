@@ -8,6 +8,9 @@ using Norremex.Meditate.MA1.Struct;
 using Norremex.Meditate.MA1;
 using Norremex.Communication;
 
+using ListBox = System.Windows.Controls.ListBox;
+using Slider = System.Windows.Controls.Slider;
+
 
 namespace Norremex.Meditate.MA1.Pages
 {

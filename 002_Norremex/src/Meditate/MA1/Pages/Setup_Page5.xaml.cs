@@ -5,6 +5,8 @@ using System.Windows.Data;
 using Norremex.Meditate.MA1.Struct;
 using Norremex.Converters;
 using Norremex.Controls;
+using ListBox = System.Windows.Controls.ListBox;
+using Slider = System.Windows.Controls.Slider;
 
 namespace Norremex.Meditate.MA1.Pages
 {    

@@ -17,6 +17,7 @@ namespace Norremex.Meditate.MA1.Pages {
             InitializeComponent();
 
             Global.setOSDParamComboBox(ReceiverType);
+            Global.setOSDParamComboBox(FailSafeMode);
 
             Global.setParamNumericBox(PanGainPercent);
             Global.setParamNumericBox(TiltGainPercent);

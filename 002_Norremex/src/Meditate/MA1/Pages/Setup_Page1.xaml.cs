@@ -15,6 +15,8 @@ namespace Norremex.Meditate.MA1.Pages
         {
             InitializeComponent();
             Global.setOSDParamListBox(this.ReceiverType);
+            Global.setOSDParamListBox(this.FailSafeMode);
+            Global.setOSDParamComboBox(this.Receiver);
 
             // The satellite binding panel's visibility follows the receiver type's display value.
             // The binding is OneWay, so the panel never writes back to the setting.

@@ -65,8 +65,8 @@ namespace Norremex.Stubs
                     byte id = ReadByte(), command = ReadByte();
                     int length = ReadByte() | (ReadByte() << 8);
                     byte[] payload = new byte[length];
-                    for (int i = 0; i < length; i++)
-                        payload[i] = ReadByte();
+                    for (int got = 0; got < length; )
+                        got += port.Read(payload, got, length - got);
                     byte sum = (byte)(id ^ command ^ length ^ (length >> 8));
                     foreach (byte b in payload)
                         sum ^= b;

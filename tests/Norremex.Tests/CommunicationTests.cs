@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Norremex.Communication;
 using Norremex.Meditate.MA1.Struct;
@@ -136,14 +137,14 @@ namespace Norremex.Tests
             using (var link = new Link())
             {
                 var p = link.Process;
-                byte[] image = Enumerable.Range(1, 10).Select(i => (byte)i).ToArray();
+                byte[] image = Enumerable.Range(1, 600).Select(i => (byte)i).ToArray();
 
                 Assert.True(p.SetBinarySize(image.Length));
-                Assert.Equal(256, p.AskPacketSize());
-                Assert.True(p.SendBinary(image, 0, 6));
-                Assert.True(p.SendBinary(image, 6, 4));
+                int packet = p.AskPacketSize();
+                for (int offset = 0; offset < image.Length; offset += packet)
+                    Assert.True(p.SendBinary(image, offset, Math.Min(packet, image.Length - offset)));
                 Assert.Equal(image, link.Device.Firmware);
-                Assert.False(p.SendBinary(image, 9, 1));
+                Assert.False(p.SendBinary(image, 599, 1));
             }
         }
 

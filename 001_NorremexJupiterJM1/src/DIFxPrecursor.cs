@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Text.RegularExpressions;
 
 namespace Norremex.Jupiter.JM1
 {
@@ -21,9 +22,12 @@ namespace Norremex.Jupiter.JM1
                 string arguments = "";
                 foreach (string str3 in args)
                 {
-                    // Arguments are joined with spaces and no quoting, so an argument containing
-                    // spaces is split in two.
-                    arguments = arguments + str3 + " ";
+                    // Arguments are joined with spaces. One that is empty or holds a space, a tab
+                    // or a quote is quoted, with its backslashes and quotes escaped, so the
+                    // installer receives it whole. For example, C:\My Folder is passed as
+                    // "C:\My Folder".
+                    arguments = arguments + (str3.Length > 0 && str3.IndexOfAny(new[] { ' ', '\t', '"' }) < 0 ? str3
+                        : "\"" + Regex.Replace(Regex.Replace(str3, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"") + " ";
                 }
                 ProcessStartInfo info = new ProcessStartInfo(fileName, arguments)
                 {
@@ -35,6 +39,10 @@ namespace Norremex.Jupiter.JM1
                 };
                 localProcess.StartInfo = info;
                 localProcess.Start();
+                // Both output pipes are read, and their text dropped, while the installer runs,
+                // so a full pipe cannot block it while this waits for its exit.
+                localProcess.BeginOutputReadLine();
+                localProcess.BeginErrorReadLine();
                 localProcess.WaitForExit();
                 // Only the upper 16 bits of the exit code decide failure, so any code below
                 // 0x10000 counts as success. For example, 0x00000101 returns 0, while 0x80010000

@@ -155,10 +155,13 @@ namespace Norremex.Communication
             if (boundData == null)
                 return false;
             
-            // A reply of the wrong length is only logged, and the result is still read from the
-            // first byte. The log text names AskPacketSize, not this method.
+            // A reply of the wrong length is logged and gives false. The log text names
+            // AskPacketSize, not this method.
             if (boundData.Length != 1)
+            {
                 Log.ToConsole(LogMsgType.Error, "Return Data Length Failed : " + boundData.Length + " ; at Norremex.Meditate.MA1.CommunicationProcess.AskPacketSize");
+                return false;
+            }
 
 
             if (boundData[0] == 1)
@@ -180,11 +183,14 @@ namespace Norremex.Communication
             if (boundData == null)
                 return -1;
 
-            // A reply of the wrong length is only logged. The value is the first two bytes read as
-            // an Int16, so 00 02 gives 512. -1 stands for no reply, so a device value of -1 looks
-            // the same as a failure.
+            // A reply of the wrong length is logged and gives -1. The value is the two bytes read
+            // as an Int16, so 00 02 gives 512. -1 stands for a failure, so a device value of -1
+            // looks the same as one.
             if (boundData.Length != 2)
+            {
                 Log.ToConsole(LogMsgType.Error, "Return Data Length Failed : " + boundData.Length + " ; at Norremex.Meditate.MA1.CommunicationProcess.AskPacketSize");
+                return -1;
+            }
 
             return BitConverter.ToInt16(boundData, 0);
         }
@@ -197,8 +203,8 @@ namespace Norremex.Communication
         public bool SendBinary(byte[] tdata, int offset, int count)
         {
             // Offset and count are passed to CMD, so the image can be sent one slice at a time
-            // from a single buffer. Unlike SetBinarySize, a reply of the wrong length counts as a
-            // failure here.
+            // from a single buffer. As in SetBinarySize, a reply of the wrong length counts as a
+            // failure.
             byte[] boundData = comm.CMD(Command.Binary, tdata, offset, count);
             
             if (boundData == null)
@@ -337,15 +343,18 @@ namespace Norremex.Communication
         public bool Update(Command command, byte[] tData)
         {
             // This is the shared acknowledge path for parameter writes. A reply of the wrong
-            // length is only logged. Any first byte other than 1 is logged as an error code and
-            // gives false.
+            // length is logged and gives false. Any first byte other than 1 is logged as an error
+            // code and gives false.
             byte[] boundData = comm.CMD(command, tData);
 
             if (boundData == null)
                 return false;
 
             if (boundData.Length != 1)
+            {
                 Log.ToConsole(LogMsgType.Error, "Return Data Length Failed : " + boundData.Length + " ; at Norremex.CommunicationProcess.Update , Command : " + command);
+                return false;
+            }
 
             if (boundData[0] == 1)
                 return true;

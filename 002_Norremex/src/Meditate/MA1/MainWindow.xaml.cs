@@ -288,13 +288,13 @@ namespace Norremex.Meditate.MA1
             switch (bootState)
             {
                 case BootState.BootLoader:
-                    // After a successful reset request this returns false. The port is then closed
-                    // and searching resumes, so the device is found again once it restarts in
-                    // application mode.
+                    // This returns false whether the reset request succeeds or fails. The port is
+                    // then closed and searching resumes, so the device is found again once it
+                    // restarts in application mode, or the reset is asked for again.
                     if (Global.commProcess.SendReset(BootState.Application) != false)
                         return false;
                     else
-                        return true;
+                        return false;
                 case BootState.Application:
                     // checkFWVersion returns null when the version cannot be read. Comparing with
                     // != true treats both null and a mismatch as failure.

@@ -140,6 +140,10 @@ namespace Norremex.Meditate.MA1.Pages
         /// </summary>
         private void btnJETIChMapping_Click(object sender, RoutedEventArgs e)
         {
+            if (Global.commProcess == null || !Global.Config.OnConnected)
+            {
+                return;
+            }
             string text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Confirm/Message").InnerText; ;
             MessageBoxResult comfirm = MessageBox.Show(text, "", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
             if (comfirm == MessageBoxResult.Cancel)

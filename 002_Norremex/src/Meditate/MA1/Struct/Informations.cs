@@ -110,8 +110,7 @@ namespace Norremex.Meditate.MA1.Struct
                 // state without raising PropertyChanged.
                 macAddress = value;
                 // Raised on every assignment, even when the new array holds the same bytes.
-                if (_PropertyChanged != null)
-                    _PropertyChanged(this, new PropertyChangedEventArgs("MacAddress"));
+                _PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("MacAddress"));
             }
         }
 
@@ -124,8 +123,7 @@ namespace Norremex.Meditate.MA1.Struct
             set
             {
                 serialNumber = value;
-                if (_PropertyChanged != null)
-                    _PropertyChanged(this, new PropertyChangedEventArgs("SerialNumber"));
+                _PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("SerialNumber"));
             }
         }
 
@@ -149,8 +147,7 @@ namespace Norremex.Meditate.MA1.Struct
             set
             {
                 _FwVersion = value;
-                if (_PropertyChanged != null)
-                    _PropertyChanged(this, new PropertyChangedEventArgs("FwVersion"));
+                _PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("FwVersion"));
             }
         }
 

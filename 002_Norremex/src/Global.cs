@@ -564,8 +564,8 @@ namespace Norremex
             setBinding(numericBox, TextBox.TextProperty, prop, "UIValue");
             // The range is converted through double to decimal, so it follows the parameter's
             // limits as set at call time.
-            numericBox.Minimum = (decimal)(double)prop.UIMinValue;
-            numericBox.Maximum = (decimal)(double)prop.UIMaxValue;
+            numericBox.Minimum = (decimal)prop.UIMinValue;
+            numericBox.Maximum = (decimal)prop.UIMaxValue;
         }
 
         public static void setFlightInfoComboBox(ComboBox comboBox)

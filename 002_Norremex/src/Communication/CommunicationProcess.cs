@@ -570,9 +570,7 @@ namespace Norremex.Communication
         /// <returns></returns>
         public bool AskCalibrateValue()
         {
-            byte[] boundData;
-
-            boundData = comm.CMD(Command.RadioCalibrateValue);
+            byte[] boundData = comm.CMD(Command.RadioCalibrateValue);
 
             if (boundData == null)
                 return false;

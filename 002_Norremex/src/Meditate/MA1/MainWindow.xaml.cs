@@ -43,7 +43,7 @@ namespace Norremex.Meditate.MA1
             // Language data is set up before InitializeComponent. FindResource at this point can
             // only resolve resources above the window, such as application-level ones.
             Global.CulturesHelper = new CulturesHelper();
-            Global.xmlDocument = ((XmlDataProvider)(this.FindResource("xmlLanguageProvider")));
+            Global.xmlDocument = (XmlDataProvider)this.FindResource("xmlLanguageProvider");
             #endregion
 
             InitializeComponent();
@@ -283,7 +283,7 @@ namespace Norremex.Meditate.MA1
         }
         public Boolean InformationVerify()
         {
-            Norremex.Communication.BootState bootState = Global.commProcess.AskBootState();
+            BootState bootState = Global.commProcess.AskBootState();
 
             switch (bootState)
             {
@@ -374,7 +374,7 @@ namespace Norremex.Meditate.MA1
         /// <summary>
         /// Called through the removal event passed to Communicator.
         /// </summary>
-        public void DeviceRemove(System.Object sender, System.Management.EventArrivedEventArgs e)
+        public void DeviceRemove(object sender, EventArrivedEventArgs e)
         {
             Log.ToConsole(LogMsgType.Warning, "偵測到拔除裝置...");
 

@@ -144,7 +144,7 @@ namespace Norremex.Meditate.MA1.Pages
             {
                 return;
             }
-            string text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Confirm/Message").InnerText; ;
+            string text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Confirm/Message").InnerText;
             MessageBoxResult comfirm = MessageBox.Show(text, "", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
             if (comfirm == MessageBoxResult.Cancel)
             {
@@ -183,13 +183,13 @@ namespace Norremex.Meditate.MA1.Pages
             r &= Global.commProcess.AskAllGimbalParamData();
             if (r)
             {
-                text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Finish/Message").InnerText; ;
+                text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Finish/Message").InnerText;
                 string buttonContent = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Finish/Button").InnerText;
                 Additional_Page.ShowMessage(text, "", buttonContent);
             }
             else
             {
-                text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Failed/Message").InnerText; ;
+                text = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Failed/Message").InnerText;
                 string buttonContent = Global.xmlDocument.Document.SelectSingleNode(@"/Lang/Setup_1/JETIChMapping/Failed/Button").InnerText;
                 Additional_Page.ShowMessage(text, "", buttonContent);
             }

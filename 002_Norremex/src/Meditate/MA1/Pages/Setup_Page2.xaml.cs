@@ -244,7 +244,7 @@ namespace Norremex.Meditate.MA1.Pages
             // Checked maps to -1 and unchecked maps to 1. The update is sent only when the stored
             // UIValue already holds that value.
             if (
-                (senderT.IsChecked.Value ? (short)-1 : (short)1)
+                (senderT.IsChecked.Value ? -1 : 1)
                 !=
                 Global.Informations.GetParamDataProperty(senderP).UIValue
                 ) return;

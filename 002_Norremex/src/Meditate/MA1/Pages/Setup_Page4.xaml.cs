@@ -28,19 +28,19 @@ namespace Norremex.Meditate.MA1.Pages
             {
                 ElementName = "PanControlType",
                 Mode = BindingMode.OneWay,
-                Converter = new EqualConverter((int)1, false, true)
+                Converter = new EqualConverter(1, false, true)
             });
             TiltMaxControlSpeed.SetBinding(IsEnabledProperty, new Binding("SelectedValue")
             {
                 ElementName = "TiltControlType",
                 Mode = BindingMode.OneWay,
-                Converter = new EqualConverter((int)1, false, true)
+                Converter = new EqualConverter(1, false, true)
             });
             RollMaxControlSpeed.SetBinding(IsEnabledProperty, new Binding("SelectedValue")
             {
                 ElementName = "RollControlType",
                 Mode = BindingMode.OneWay,
-                Converter = new EqualConverter((int)1, false, true)
+                Converter = new EqualConverter(1, false, true)
             });
 
             Global.setParamSlider(TiltEndPointUp);

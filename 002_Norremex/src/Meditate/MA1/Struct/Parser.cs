@@ -13,7 +13,7 @@ namespace Norremex.Meditate.MA1.Struct
         {
             // Each float takes four bytes and leftover bytes are dropped, so 10 bytes give 2
             // floats.
-            float[] fData = new float[(int)(bData.Length/4)];
+            float[] fData = new float[bData.Length / 4];
 
             // Allocate unmanaged memory the size of the array 
             IntPtr ptr = Marshal.AllocHGlobal(bData.Length);

@@ -60,7 +60,7 @@ namespace Norremex.Meditate.MA1.Struct
         {
             get
             {
-                return ((double)this.value - (double)this.offset) / this.zoom;
+                return (this.value - this.offset) / this.zoom;
             }
             set
             {
@@ -81,7 +81,7 @@ namespace Norremex.Meditate.MA1.Struct
             {
                 // A negative zoom reverses the map, so the display maximum comes from minValue.
                 // For example, min 0, max 100 and zoom -10 give a display range of -10 to 0.
-                return ((zoom >= 0 ? (double)maxValue : minValue) - (double)offset) / zoom;
+                return ((zoom >= 0 ? maxValue : minValue) - offset) / zoom;
             }
         }
 
@@ -89,7 +89,7 @@ namespace Norremex.Meditate.MA1.Struct
         {
             get
             {
-                return ((zoom >= 0 ? (double)minValue : maxValue) - (double)offset) / zoom;
+                return ((zoom >= 0 ? minValue : maxValue) - offset) / zoom;
             }
         }
 

@@ -50,40 +50,40 @@ namespace Norremex
 
             byte[] signature = sha1.ComputeHash(tmp);
 
-            byte[] EncryptedData = new byte[size.Length + Data.Length + signature.Length];
+            byte[] EncodedData = new byte[size.Length + Data.Length + signature.Length];
 
-            Array.Copy(size, 0, EncryptedData, 0, 4);
+            Array.Copy(size, 0, EncodedData, 0, 4);
 
-            Array.Copy(Data, 0, EncryptedData, 4, Data.Length);
+            Array.Copy(Data, 0, EncodedData, 4, Data.Length);
 
-            Array.Copy(signature, 0, EncryptedData, Data.Length + 4, signature.Length);
+            Array.Copy(signature, 0, EncodedData, Data.Length + 4, signature.Length);
 
-            return EncryptedData;
+            return EncodedData;
         }
 
         /// <summary>
         /// Returns null for null, short, badly sized or hash-mismatched input, and never throws for
         /// these cases.
         /// </summary>
-        private static byte[] Decode(byte[] EncryptedData)
+        private static byte[] Decode(byte[] EncodedData)
         {
-            if (EncryptedData == null || EncryptedData.Length < 4)
+            if (EncodedData == null || EncodedData.Length < 4)
                 return null;
 
-            int size = BitConverter.ToInt32(EncryptedData, 0);
+            int size = BitConverter.ToInt32(EncodedData, 0);
 
             // Rejects negative sizes and sizes beyond the buffer, so the copies below stay within
             // bounds.
-            if (size < 0 || size > EncryptedData.Length - 4)
+            if (size < 0 || size > EncodedData.Length - 4)
                 return null;
 
             byte[] Data = new byte[size];
-            Array.Copy(EncryptedData, 4, Data, 0, size);
+            Array.Copy(EncodedData, 4, Data, 0, size);
 
             // Whatever follows the payload is taken as the hash, so trailing bytes change its
             // length and fail the length check.
-            byte[] signature = new byte[EncryptedData.Length - size - 4];
-            Array.Copy(EncryptedData, Data.Length + 4, signature, 0, signature.Length);
+            byte[] signature = new byte[EncodedData.Length - size - 4];
+            Array.Copy(EncodedData, Data.Length + 4, signature, 0, signature.Length);
 
             byte[] tmp = new byte[Data.Length + 1];
             Array.Copy(Data, 0, tmp, 0, Data.Length);
@@ -131,18 +131,16 @@ namespace Norremex
 
             Array.Copy(datas, 0, data, 4, datas.Length);
 
-            byte[] EncryptedData = Encode(data);
-
-            return EncryptedData;
+            return Encode(data);
         }
 
         /// <summary>
         /// Every check runs before anything is written, so a rejected file leaves the current
         /// parameters untouched. The order of the checks decides which failure is reported.
         /// </summary>
-        public static FileRecoveryState RecoverDatas(DataType dataType, byte[] EncryptedData)
+        public static FileRecoveryState RecoverDatas(DataType dataType, byte[] EncodedData)
         {
-            byte[] data = Decode(EncryptedData);
+            byte[] data = Decode(EncodedData);
 
             if (data == null || data.Length < 4)
             {
@@ -245,14 +243,14 @@ namespace Norremex
 
         public static void setBinding(FrameworkElement element, DependencyProperty dp, object source, string path, BindingMode mode, IValueConverter converter)
         {
-            Binding bindding = new Binding(path)
+            Binding binding = new Binding(path)
             {
                 Source = source,
                 Mode = mode,
                 Converter = converter
             };
 
-            element.SetBinding(dp, bindding);
+            element.SetBinding(dp, binding);
         }
 
         /// <summary>
@@ -335,7 +333,7 @@ namespace Norremex
 
             RadioProperty pMap = Informations.GetRadioProperty(radio);
 
-            BindingBase bindding;
+            BindingBase binding;
 
             // With a direction, the channel's UIValue and the "<Name>Dir" parameter's Value are
             // combined through MULConverter; "<Name>Dir" must be a GimbalParam member.
@@ -363,22 +361,20 @@ namespace Norremex
                 };
                 multiBinding.Bindings.Add(binding2);
 
-                bindding = multiBinding;
+                binding = multiBinding;
             }
             else
             {
-                Binding binding = new Binding("UIValue")
+                binding = new Binding("UIValue")
                 {
                     Source = pMap,
                     Mode = BindingMode.OneWay,
                 };
-
-                bindding = binding;
             }
 
             // One binding object serves both properties, so both always show the same value.
-            slider.SetBinding(Slider.ValueProperty, bindding);
-            slider.SetBinding(Slider.UIValueProperty, bindding);
+            slider.SetBinding(Slider.ValueProperty, binding);
+            slider.SetBinding(Slider.UIValueProperty, binding);
         }
 
         public static void setRadioSlider(SliderShow slider, GimbalParam p, short deadBand)
@@ -388,7 +384,7 @@ namespace Norremex
 
             RadioProperty pMap = Informations.GetRadioProperty(radio);
 
-            BindingBase bindding;
+            BindingBase binding;
 
             if (slider.HasDirection)
             {
@@ -415,22 +411,20 @@ namespace Norremex
                 };
                 multiBinding.Bindings.Add(binding2);
 
-                bindding = multiBinding;
+                binding = multiBinding;
             }
             else
             {
-                Binding binding = new Binding("UIValue")
+                binding = new Binding("UIValue")
                 {
                     Source = pMap,
                     Mode = BindingMode.OneWay,
                     Converter = new DeadBandConverter(deadBand, (pMap.maxValue - deadBand) / 100.0)
                 };
-
-                bindding = binding;
             }
 
-            slider.SetBinding(Slider.ValueProperty, bindding);
-            slider.SetBinding(Slider.UIValueProperty, bindding);
+            slider.SetBinding(Slider.ValueProperty, binding);
+            slider.SetBinding(Slider.UIValueProperty, binding);
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace Norremex.Meditate.MA1.Pages
         bool hasRepeated()
         {
 
-            bool isWarmingUp = false;
+            bool isWarning = false;
 
             Dictionary<double, List<ComboBox>> Chs = new Dictionary<double, List<ComboBox>>();
             double key;
@@ -185,7 +185,7 @@ namespace Norremex.Meditate.MA1.Pages
             {
                 if (pair.Key != 0 && pair.Key != 9 && RepeatedFiliter(pair.Value))
                 {
-                    isWarmingUp = true;
+                    isWarning = true;
                     foreach (ComboBox cb in pair.Value)
                     {
                         cb.OnWarning = true;
@@ -200,7 +200,7 @@ namespace Norremex.Meditate.MA1.Pages
                 }
             }
 
-            return isWarmingUp;
+            return isWarning;
         }
 
         /// <summary>

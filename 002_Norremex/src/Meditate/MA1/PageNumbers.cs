@@ -7,10 +7,6 @@ namespace Norremex.Meditate.MA1
     {
         public const byte Home = 0;
         public const byte Setup_4 = 4;
-    }
-
-    public static class Main_Page
-    {
-        public const byte SETUP_PAGE5 = 5;
+        public const byte Setup_5 = 5;
     }
 }

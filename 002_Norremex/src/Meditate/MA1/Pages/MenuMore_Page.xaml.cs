@@ -51,7 +51,7 @@ namespace Norremex.Meditate.MA1.Pages
 		private void Page_Loaded(object sender, RoutedEventArgs e)
 		{
 			Log.ToConsole(LogMsgType.Incoming, "MenuMore_Page Loaded");
-			Global.Informations.Page = 0;
+			Global.Informations.Page = GimbalPage.Home;
 			// The last item in the list is the About tab, so the page opens on version and serial
 			// information.
 			this.MenuMore.SelectedIndex = this.MenuMore.Items.Count - 1;

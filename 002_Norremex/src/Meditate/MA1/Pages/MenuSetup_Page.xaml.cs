@@ -16,7 +16,7 @@ namespace Norremex.Meditate.MA1.Pages
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             Log.ToConsole(LogMsgType.Incoming, "Home MenuSetup_Page Loaded");
-            Global.Informations.Page = 0;
+            Global.Informations.Page = GimbalPage.Home;
         }
 
         private void btnSetAPSM_Click(object sender, RoutedEventArgs e)

@@ -62,9 +62,9 @@ namespace Norremex.Meditate.MA1.Pages {
 
         private void Page_Loaded(object sender, RoutedEventArgs e) {
             Log.ToConsole(LogMsgType.Incoming, "MenuView_Page Loaded");
-            // Loaded fires each time the page enters the visual tree, so Page is reset to 0 on
-            // every return here.
-            Global.Informations.Page = 0;
+            // Loaded fires each time the page enters the visual tree, so Page is reset to Home
+            // on every return here.
+            Global.Informations.Page = GimbalPage.Home;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Norremex.Meditate.MA1.Pages
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             Log.ToConsole(LogMsgType.Incoming, "Setup_Page5 Loaded");
-            Global.Informations.Page = Main_Page.SETUP_PAGE5;
+            Global.Informations.Page = GimbalPage.Setup_5;
         }
 
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -255,7 +255,7 @@ namespace Norremex.Communication
             // keeps going to device 21. Calls must not overlap while the ID is switched.
             Communicator.DeviceID = 0x9B;
             byte[] boundData = comm.CMD(Command.FactoryReset);
-            Communicator.DeviceID = 21;
+            Communicator.DeviceID = Global.Informations.DeviceID;
 
             if (boundData == null || boundData.Length != 1)
                 return null;
@@ -374,7 +374,7 @@ namespace Norremex.Communication
             // OSDParamLength shorts.
             Communicator.DeviceID = 0x9B;
             byte[] boundData = comm.CMD(Command.Parameters);
-            Communicator.DeviceID = 21;
+            Communicator.DeviceID = Global.Informations.DeviceID;
 
             if (boundData == null)
                 return false;
@@ -428,7 +428,7 @@ namespace Norremex.Communication
             // 21 afterwards.
             Communicator.DeviceID = 0x9B;
             bool rv = Update(Command.UpdateParameters, tData);
-            Communicator.DeviceID = 21;
+            Communicator.DeviceID = Global.Informations.DeviceID;
 
             return rv;
         }
@@ -463,7 +463,7 @@ namespace Norremex.Communication
             // Same switch as the full OSD write. Only this one parameter pair goes to device 0x9B.
             Communicator.DeviceID = 0x9B;
             bool rv = Update(Command.UpdateParameter, tData);
-            Communicator.DeviceID = 21;
+            Communicator.DeviceID = Global.Informations.DeviceID;
 
             return rv;
         }
@@ -493,7 +493,7 @@ namespace Norremex.Communication
             // Binding goes to device 0x9B here. sendBinding sends the same command to device 21.
             Communicator.DeviceID = 0x9B;
             byte[] boundData = comm.CMD(Command.Binding);
-            Communicator.DeviceID = 21;
+            Communicator.DeviceID = Global.Informations.DeviceID;
 
 
             if (boundData == null || boundData.Length != 1)
